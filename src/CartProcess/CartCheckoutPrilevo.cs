@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Xml.Serialization;
-using Lanlanix.BLCart.Cart.Related;
 using Lanlanix.Shared.Maps;
 using Lanlanix.BLCart.Cart;
 
@@ -16,19 +15,15 @@ namespace Lanlanix.JalleBex.CartProcess
     using Lanlanix.BLCart.Shop;
     using Lanlanix.BLCart.Setting;
     using System.Configuration;
-    using Lanlanix.JalleBex.Purchase;
 
     using Lanlanix.Shared.Utilities.Emails;
     using BLEcommerce.Config.Error;
-    using DALCart.Shop;
-    using BLCart.Cart.Client.ClientAddress.InternationalShipping;
     using Credomatic;
     using Lanlanix.Shared.Request;
     using BLCart.Cart.Purchase.PaymentMethod.Miles;
     using Shared.Utilities;
     using Lanlanix.JalleBex.Inventory;
     using System.Runtime.Serialization;
-    using DALCart.Promotion.Coupon;
     using BLCart.Promotion.Coupon;
     using System.Net;
     using System.IO;
