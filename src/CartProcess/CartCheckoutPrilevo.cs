@@ -774,7 +774,7 @@ namespace Lanlanix.JalleBex.CartProcess
                         // Client.IdClient.
                         if (resultwebservice != "CARTVAL0051")
                         {
-                            Envelope.SaveMilesPayment(resultwebservice, "Request", _idPurchase);
+                            Envelope.SaveMilesPayment(resultwebservice, "Response", _idPurchase);
                             if (resultwebservice != null)
                             {
                                 XmlDocument doc = new XmlDocument();

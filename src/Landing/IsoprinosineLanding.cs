@@ -148,10 +148,9 @@ namespace Lanlanix.JalleBex.Landing
                     isoprinosineLanding.District = District;
                     isoprinosineLanding.PickupShop = PickupShop;
                     isoprinosineLanding.DeliveyDate = DeliveyDate;
-                    // TimeSpan.Parse throws on a null or badly formatted hour, so delivery orders
-                    // without a pickup hour fail here before anything is written. "14:30" parses
+                    // An order without a pickup hour (home delivery) stores none. "14:30" parses
                     // to 14 hours 30 minutes.
-                    isoprinosineLanding.PickupHour = TimeSpan.Parse(PickupHour);
+                    isoprinosineLanding.PickupHour = String.IsNullOrEmpty(PickupHour) ? (TimeSpan?)null : TimeSpan.Parse(PickupHour);
                     isoprinosineLanding.PaymentMethod = PaymentMethod;
                     isoprinosineLanding.PayWith = PayWith;
                     isoprinosineLanding.AcceptInformedConsent = AcceptInformedConsent;
@@ -265,8 +264,7 @@ namespace Lanlanix.JalleBex.Landing
             // at the end, so the result holds only failures and is empty when the order is valid.
             List<string> oResult = new List<string>(); //KEY_[Error] => KEY_M[id mensage] notación de mensaje
 
-            // This entry is always empty, so informed consent never makes validation fail.
-            oResult.Add(pObject.AcceptInformedConsent == true ? "" : "");
+            oResult.Add(pObject.AcceptInformedConsent == true ? "" : "VALILD0002");
 
             // Address fields (canton, district, full address, province) are required only when
             // DeliveryMethod is 1; pickup details are required only when it is 2.
@@ -293,9 +291,7 @@ namespace Lanlanix.JalleBex.Landing
             // Cash amount is required and must be positive only when PaymentMethod is 1.
             oResult.Add((pObject.PayWith == null || pObject.PayWith <= 0) && pObject.PaymentMethod == 1 ? "VALILD0011" : "");
 
-            // This shares the key VALILD0011 with the PayWith rule; duplicates are kept, so the
-            // same key can appear twice.
-            oResult.Add((pObject.Phone == null || pObject.Phone == "") ? "VALILD0011" : "");
+            oResult.Add((pObject.Phone == null || pObject.Phone == "") ? "VALILD0012" : "");
 
             oResult.Add((pObject.PickupShop == null || pObject.PickupShop == "") && pObject.DeliveryMethod == 2 ? "VALILD0013" : "");
 

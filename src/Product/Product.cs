@@ -98,10 +98,10 @@ namespace Lanlanix.JalleBex.Product
         {
             get
             {
-                // Reading this folds IsCurrentlyTimeAvailable into the stored flag. After one read
-                // while the time flag is false, the value stays false even if the time flag later
-                // becomes true.
-                this._isAvailable = this._isAvailable && this.IsCurrentlyTimeAvailable && this.IsCurrentlyTimeAvailable;
+                // Reading this folds IsCurrentlyTimeAvailable and IsShopAvailable into the stored
+                // flag. After one read while either flag is false, the value stays false even if
+                // that flag later becomes true.
+                this._isAvailable = this._isAvailable && this.IsCurrentlyTimeAvailable && this.IsShopAvailable;
                 return this._isAvailable;
             }
             set
