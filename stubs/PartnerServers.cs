@@ -126,6 +126,8 @@ namespace Lanlanix.JalleBex.Stubs
             try { document.LoadXml(body); } catch (XmlException) { return Response(false, null, "Documento ilegible"); }
             if (document.DocumentElement.Name != "Purchase" || document.SelectNodes("/Purchase/Details/Detail").Count == 0)
                 return Response(false, null, "Orden sin detalle");
+            if (string.IsNullOrWhiteSpace(document.SelectSingleNode("/Purchase/Identificacion")?.InnerText))
+                return Response(false, null, "Orden sin identificacion del cliente");
             lock (PrilevoOrders) PrilevoOrders.Add(body);
             return Response(true, null, null);
         }

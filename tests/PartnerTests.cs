@@ -41,7 +41,7 @@ namespace Lanlanix.JalleBex.Tests
         [Fact]
         public void SendToPrilevoWCF_hands_the_order_over()
         {
-            Database.Execute("INSERT INTO Purchase (IDPurchase, InvoiceNumber, Total) VALUES (21, 'FA21', 100), (22, 'FA22', 0)");
+            Database.Execute("INSERT INTO Purchase (IDPurchase, InvoiceNumber, Total, Identificacion) VALUES (21, 'FA21', 100, '111'), (22, 'FA22', 0, '111')");
             Database.Execute("INSERT INTO PurchaseDetail VALUES (21, 1, 'A', 1, 100)");
             Assert.True(CartCheckoutPrilevo.SendToPrilevoWCF(21));
             Assert.Contains(PartnerServers.PrilevoOrders, o => o.Contains("<NumeroDocumento>FA21</NumeroDocumento>"));
