@@ -8,6 +8,7 @@ using Lanlanix.JalleBex.CartProcess;
 using Lanlanix.JalleBex.Inventory;
 using Lanlanix.JalleBex.Stubs;
 using Lanlanix.Shared.Maps;
+using DALCart;
 using Xunit;
 
 namespace Lanlanix.JalleBex.Tests
@@ -44,7 +45,7 @@ namespace Lanlanix.JalleBex.Tests
         {
             var cart = Cart(idClient);
             Assert.True(cart.AddReplaceClientAddress(Home(9.93, -84.08)));
-            Database.Execute("INSERT INTO TempInventory (Cantidad, CodigoFarmacia, Sku, CreateDate, IDCart) VALUES (5, '1', 'A', '2026-01-01', @p0)", cart.IdCart.ToString());
+            CartDb.Execute("INSERT INTO TempInventory (Cantidad, CodigoFarmacia, Sku, CreateDate, IDCart) VALUES (5, '1', 'A', '2026-01-01', @p0)", cart.IdCart.ToString());
             InventoryResponse.GetProductInventory(1, 1, 2, "A", "2", cart.IdCart.ToString());
             return cart;
         }
@@ -102,8 +103,8 @@ namespace Lanlanix.JalleBex.Tests
             cart.Checkout(true);
             Assert.Empty(cart.Messages);
             Assert.True(cart.SendedToPrilevo);
-            long id = (long)Database.Scalar("SELECT IDPurchase FROM Purchase WHERE IDCart = @p0 AND Status = 2 AND EmailSend = 1 AND DeliveryStatus = 3", cart.IdCart.ToString());
-            Assert.Equal(1L, Database.Scalar("SELECT count(*) FROM InventoryDetail WHERE IDInventoryDetail = @p0", id.ToString()));
+            long id = (long)CartDb.Scalar("SELECT IDPurchase FROM Purchase WHERE IDCart = @p0 AND Status = 2 AND EmailSend = 1 AND DeliveryStatus = 3", cart.IdCart.ToString());
+            Assert.Equal(1L, CartDb.Scalar("SELECT count(*) FROM InventoryDetail WHERE IDInventoryDetail = @p0", id.ToString()));
             Assert.Contains(PartnerServers.PrilevoOrders, o => o.Contains(cart.PurchaseInfo.OrderId) && o.Contains("<Articulo>A</Articulo><Cantidad>2</Cantidad>"));
             Assert.Contains(PartnerServers.Mails, m => m.Contains("Subject: Orden " + cart.PurchaseInfo.OrderId + " - Domicilio") && m.Contains("ana@example.com"));
         }
@@ -126,7 +127,7 @@ namespace Lanlanix.JalleBex.Tests
             var cart = ReadyCart(idClient: 4);
             cart.PowerTranzCheckout(true);
             Assert.Equal(new[] { "CARTVAL0033", "CARTVAL0032" }, cart.Messages);
-            Assert.Equal(6, Database.Scalar("SELECT RollbackCode FROM Purchase WHERE IDCart = @p0 AND EmailSend = 0", cart.IdCart.ToString()));
+            Assert.Equal(6, CartDb.Scalar("SELECT RollbackCode FROM Purchase WHERE IDCart = @p0 AND EmailSend = 0", cart.IdCart.ToString()));
         }
 
         [Fact]
@@ -135,7 +136,7 @@ namespace Lanlanix.JalleBex.Tests
             var cart = Cart();
             cart.Checkout(true);
             Assert.Equal(new[] { "CARTVAL0029" }, cart.Messages);
-            Assert.Equal(0L, Database.Scalar("SELECT count(*) FROM Purchase"));
+            Assert.Equal(0L, CartDb.Scalar("SELECT count(*) FROM Purchase"));
         }
 
         [Fact]
@@ -149,7 +150,7 @@ namespace Lanlanix.JalleBex.Tests
             Assert.Empty(cart.Messages);
             Assert.True(cart.SendedToPrilevo);
             Assert.Equal(50, PartnerServers.MilesBalances["LM1"]);
-            long id = (long)Database.Scalar("SELECT IDPurchase FROM Purchase WHERE IDCart = @p0 AND Status = 2 AND InventoryCheck = 1", cart.IdCart.ToString());
+            long id = (long)CartDb.Scalar("SELECT IDPurchase FROM Purchase WHERE IDCart = @p0 AND Status = 2 AND InventoryCheck = 1", cart.IdCart.ToString());
             var payments = BLCart.Cart.Purchase.PaymentMethod.Miles.Envelope.Payments.Where(p => p.Item1 == id).ToList();
             Assert.Equal(new[] { "Request", "Response" }, payments.Select(p => p.Item2));
             Assert.Contains("<response_code>000</response_code>", payments[1].Item3);
@@ -165,7 +166,7 @@ namespace Lanlanix.JalleBex.Tests
             cart.MilesPaymentCheckout(false, "LM2", "s1");
             Assert.Equal(new[] { "CARTVAL0054" }, cart.Messages);
             Assert.False(cart.SendedToPrilevo);
-            Assert.Equal(8, Database.Scalar("SELECT RollbackCode FROM Purchase WHERE IDCart = @p0", cart.IdCart.ToString()));
+            Assert.Equal(8, CartDb.Scalar("SELECT RollbackCode FROM Purchase WHERE IDCart = @p0", cart.IdCart.ToString()));
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using Lanlanix.JalleBex.Landing;
+using DALCart;
 using Xunit;
 
 namespace Lanlanix.JalleBex.Tests
@@ -9,7 +10,7 @@ namespace Lanlanix.JalleBex.Tests
         public LandingTests()
         {
             new Database();
-            Database.Execute("INSERT INTO IdentificationCard (Identification, CreateDate) VALUES ('111111111', '2026-01-01')");
+            CartDb.Execute("INSERT INTO IdentificationCard (Identification, CreateDate) VALUES ('111111111', '2026-01-01')");
         }
 
         static IsoprinosineLanding Pickup()
@@ -33,7 +34,7 @@ namespace Lanlanix.JalleBex.Tests
             var read = new IsoprinosineLanding().GetIsoprinosineLandingById(order.IDIsoprinosineLanding);
             Assert.Equal("77777777", read.Phone);
             Assert.Equal("14:30:00", read.PickupHour);
-            Assert.Equal(1L, Database.Scalar("SELECT count(*) FROM IsoprinosineLanding WHERE UpdateUserId = 'u2' AND CreateUserId = 'u1'"));
+            Assert.Equal(1L, CartDb.Scalar("SELECT count(*) FROM IsoprinosineLanding WHERE UpdateUserId = 'u2' AND CreateUserId = 'u1'"));
         }
 
         [Fact]
@@ -43,7 +44,7 @@ namespace Lanlanix.JalleBex.Tests
             order.DeliveryMethod = 1;
             order.PickupHour = null;
             Assert.True(order.SaveIsoprinosineLanding("WEB", "u1"));
-            Assert.Equal(1L, Database.Scalar("SELECT count(*) FROM IsoprinosineLanding WHERE PickupHour IS NULL AND DeliveryMethod = 1"));
+            Assert.Equal(1L, CartDb.Scalar("SELECT count(*) FROM IsoprinosineLanding WHERE PickupHour IS NULL AND DeliveryMethod = 1"));
         }
 
         [Fact]

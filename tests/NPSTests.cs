@@ -1,4 +1,5 @@
 using Lanlanix.JalleBex.NPS;
+using DALCart;
 using Xunit;
 
 namespace Lanlanix.JalleBex.Tests
@@ -26,7 +27,7 @@ namespace Lanlanix.JalleBex.Tests
         public void SaveNPS_stores_the_score()
         {
             Assert.True(NPS.NPS.SaveNPS(new NPS.NPS { UserId = "112345678", Npsvalue = 9 }));
-            Assert.Equal(9, System.Convert.ToInt32(Database.Scalar("SELECT NPS FROM NPSInfo WHERE UserId = '112345678' AND UserName = 'N/A'")));
+            Assert.Equal(9, System.Convert.ToInt32(CartDb.Scalar("SELECT NPS FROM NPSInfo WHERE UserId = '112345678' AND UserName = 'N/A'")));
         }
     }
 }

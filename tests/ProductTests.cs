@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using DALCart;
 using Xunit;
 
 namespace Lanlanix.JalleBex.Tests
@@ -11,7 +12,7 @@ namespace Lanlanix.JalleBex.Tests
         public ProductTests()
         {
             new Database();
-            Database.Execute(@"INSERT INTO Product (IDProduct, SKU, Name, IDProductCategory, IDProductBrand, IDProductType, Molecule, BasePrice, PriceWithTaxes, IsActive, IsShopAvailable) VALUES
+            CartDb.Execute(@"INSERT INTO Product (IDProduct, SKU, Name, IDProductCategory, IDProductBrand, IDProductType, Molecule, BasePrice, PriceWithTaxes, IsActive, IsShopAvailable) VALUES
                 (1, 'A', 'Acetaminofen 500', 10, 100, 1, 'paracetamol', 1000, 1130, 1, 1),
                 (2, 'B', 'Zinc plus', 10, 200, 2, 'zinc', 2000, 2260, 1, 0),
                 (3, 'C', 'Panadol', 20, 100, 1, 'paracetamol', 1500, 1695, 1, 1),
@@ -54,15 +55,15 @@ namespace Lanlanix.JalleBex.Tests
         [Fact]
         public void Recommendations_are_read_logged_and_completed()
         {
-            Database.Execute("INSERT INTO RecommendedProduct (SKU, RecommendedSKU, Priority) VALUES ('A', 'C', 1), ('A', 'B', 2)");
+            CartDb.Execute("INSERT INTO RecommendedProduct (SKU, RecommendedSKU, Priority) VALUES ('A', 'C', 1), ('A', 'B', 2)");
             Assert.Contains("SKU=\"C\"", products.GetRecommendedProductsBySku("A", 1));
             Assert.DoesNotContain("SKU=\"B\"", products.GetRecommendedProductsBySku("A", 1));
-            Database.Execute("INSERT INTO InventoryDetail (IDInventoryDetail, ProductSKU, CreateDate) VALUES ('cart1', 'A', '2026-01-01')");
+            CartDb.Execute("INSERT INTO InventoryDetail (IDInventoryDetail, ProductSKU, CreateDate) VALUES ('cart1', 'A', '2026-01-01')");
             Assert.Contains("SKU=\"C\"", products.GetRecommendedProductsByIDCart("cart1", 5));
             Assert.Equal("1", products.InsertRecommendedProductLog("{\"IDCart\":\"cart1\",\"SKU\":\"C\"}"));
             Assert.True(Product.Product.SetRecommendedProductAsCompleted(55, "cart1", "u1"));
             Assert.False(Product.Product.SetRecommendedProductAsCompleted(55, "cart1", "u1"));
-            Assert.Equal("55", Database.Scalar("SELECT IDPurchase FROM RecommendedProductLog WHERE Completed = 1"));
+            Assert.Equal("55", CartDb.Scalar("SELECT IDPurchase FROM RecommendedProductLog WHERE Completed = 1"));
         }
     }
 }

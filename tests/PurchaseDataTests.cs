@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Lanlanix.JalleBex.CartProcess;
 using Lanlanix.JalleBex.Model;
+using DALCart;
 using Xunit;
 
 namespace Lanlanix.JalleBex.Tests
@@ -12,14 +13,14 @@ namespace Lanlanix.JalleBex.Tests
         public PurchaseDataTests()
         {
             new Database();
-            Database.Execute("INSERT INTO Product (IDProduct, SKU, Name, PriceWithTaxes) VALUES (1, 'A', 'Acetaminofen', 1000), (2, 'B', 'Zinc', 500)");
+            CartDb.Execute("INSERT INTO Product (IDProduct, SKU, Name, PriceWithTaxes) VALUES (1, 'A', 'Acetaminofen', 1000), (2, 'B', 'Zinc', 500)");
         }
 
         [Fact]
         public void GetPurchaseByIDPurchase_reads_the_order_document()
         {
-            Database.Execute("INSERT INTO Purchase (IDPurchase, IDClient, InvoiceNumber, Total, Nombre, Identificacion, Correo, SucursalVenta) VALUES (8, 3, 'FA8', 2500, 'Ana & Co', '111', 'a@b.c', '5')");
-            Database.Execute("INSERT INTO PurchaseDetail VALUES (8, 1, 'A', 2, 1000), (8, 2, 'B', 1, 500)");
+            CartDb.Execute("INSERT INTO Purchase (IDPurchase, IDClient, InvoiceNumber, Total, Nombre, Identificacion, Correo, SucursalVenta) VALUES (8, 3, 'FA8', 2500, 'Ana & Co', '111', 'a@b.c', '5')");
+            CartDb.Execute("INSERT INTO PurchaseDetail VALUES (8, 1, 'A', 2, 1000), (8, 2, 'B', 1, 500)");
             var purchase = CartProcess.Purchase.GetPurchaseByIDPurchase(8);
             Assert.Equal("Ana & Co", purchase.Nombre);
             Assert.Equal(new[] { "A:2", "B:1" }, purchase.Details.Select(d => d.Articulo + ":" + d.Cantidad));
@@ -32,7 +33,7 @@ namespace Lanlanix.JalleBex.Tests
         public void GetDiscountXMLPurchase_lists_the_cart_lines()
         {
             Guid cart = Guid.NewGuid();
-            Database.Execute("INSERT INTO InventoryDetail (IDInventoryDetail, ProductSKU, XMLDetail, CreateDate) VALUES (@p0, 'A', '<InventoryDetail ProductSKU=\"A\" Quantity=\"3\" LocalCartProductId=\"0\" />', '2026-01-01')", cart.ToString());
+            CartDb.Execute("INSERT INTO InventoryDetail (IDInventoryDetail, ProductSKU, XMLDetail, CreateDate) VALUES (@p0, 'A', '<InventoryDetail ProductSKU=\"A\" Quantity=\"3\" LocalCartProductId=\"0\" />', '2026-01-01')", cart.ToString());
             Assert.Equal("{\"IDCart\":\"" + cart + "\",\"Detalles\":[{\"Articulo\":\"A\",\"Cantidad\":3,\"Precio\":1000}]}", CartProcess.Purchase.GetDiscountXMLPurchase(cart.ToString()));
             Assert.Null(CartProcess.Purchase.GetDiscountXMLPurchase(Guid.NewGuid().ToString()));
             Assert.Null(CartProcess.Purchase.GetDiscountXMLPurchase("not a guid"));
@@ -41,7 +42,7 @@ namespace Lanlanix.JalleBex.Tests
         [Fact]
         public void Gift_certificate_coupon_is_validated_against_the_product()
         {
-            Database.Execute("INSERT INTO GiftCertificateCoupon VALUES ('GC10', 1, 5, 5, 1500, 1)");
+            CartDb.Execute("INSERT INTO GiftCertificateCoupon VALUES ('GC10', 1, 5, 5, 1500, 1)");
             var ok = CartCheckoutPrilevo.ValidateAddGiftCertificateCuponToCart(Guid.NewGuid(), "GC10", "A", 1, 0, 2);
             Assert.Equal("COUPONOK", ok.CODE);
             Assert.Equal(200m, ok.Discount);
@@ -53,7 +54,7 @@ namespace Lanlanix.JalleBex.Tests
         [Fact]
         public void GETProductDiscountFromDB_reads_the_coupon_discounts()
         {
-            Database.Execute("INSERT INTO GiftCertificateCoupon (Coupon, IDProduct, SupplierDiscount, CorporationDiscount) VALUES ('GC', 1, 4, 6), ('GC', 2, NULL, 6)");
+            CartDb.Execute("INSERT INTO GiftCertificateCoupon (Coupon, IDProduct, SupplierDiscount, CorporationDiscount) VALUES ('GC', 1, 4, 6), ('GC', 2, NULL, 6)");
             var discount = CartCheckoutPrilevo.GETProductDiscountFromDB("GC", 1, "A", Guid.NewGuid());
             Assert.Equal(("A", 4f, 6f, 0f), (discount.Articulo, discount.DescProveedor, discount.DescCorporativo, discount.DescConvenio));
             Assert.Null(CartCheckoutPrilevo.GETProductDiscountFromDB("NONE", 1, "A", null).Articulo);
@@ -67,12 +68,12 @@ namespace Lanlanix.JalleBex.Tests
             string response = "{\"Detalles\":[{\"Articulo\":\"A\",\"Descuento\":3,\"DescuentoProveedor\":2,\"DescuentoCorporativo\":1}]}";
             Assert.True(CartCheckoutPrilevo.SaveExternalDiscountResponse(cart, "{}", response, "<ExternalDiscount />"));
             Assert.True(CartCheckoutPrilevo.ProcessExternalDiscount(cart.ToString()));
-            Assert.Equal("A,1,2,3", Database.Scalar("SELECT Articulo || ',' || DescCorporativo || ',' || DescProveedor || ',' || DescConvenio FROM TempGiftCertificateProductDiscount WHERE IDCart = @p0", cart.ToString()));
+            Assert.Equal("A,1,2,3", CartDb.Scalar("SELECT Articulo || ',' || DescCorporativo || ',' || DescProveedor || ',' || DescConvenio FROM TempGiftCertificateProductDiscount WHERE IDCart = @p0", cart.ToString()));
             Assert.False(CartCheckoutPrilevo.SaveExternalDiscountResponse(cart, "{}", response, "<ExternalDiscount />"));
-            Assert.Equal(0L, Database.Scalar("SELECT count(*) FROM ExternalDiscountResponse"));
+            Assert.Equal(0L, CartDb.Scalar("SELECT count(*) FROM ExternalDiscountResponse"));
             Assert.True(CartCheckoutPrilevo.SaveExternalDiscountResponse(cart, "{}", response, "<ExternalDiscount />"));
             Assert.True(CartCheckoutPrilevo.CleanExternalDiscountResponse(cart));
-            Assert.Equal(0L, Database.Scalar("SELECT count(*) FROM TempGiftCertificateProductDiscount"));
+            Assert.Equal(0L, CartDb.Scalar("SELECT count(*) FROM TempGiftCertificateProductDiscount"));
             Assert.False(CartCheckoutPrilevo.ProcessExternalDiscount("not a guid"));
         }
 
@@ -80,7 +81,7 @@ namespace Lanlanix.JalleBex.Tests
         public void SavePurchaseRating_stores_the_rating()
         {
             Assert.True(CartCheckoutPrilevo.SavePurchaseRating(new BLCart.Cart.SurveyPurchaseRating { InvoiceNumber = "FA1", PurchaseRating = 5, ShippingRating = 4, Comment = "bien" }));
-            Assert.Equal("FA1,5,4,bien", Database.Scalar("SELECT InvoiceNumber || ',' || PurchaseRating || ',' || ShippingRating || ',' || Comment FROM PurchaseRating"));
+            Assert.Equal("FA1,5,4,bien", CartDb.Scalar("SELECT InvoiceNumber || ',' || PurchaseRating || ',' || ShippingRating || ',' || Comment FROM PurchaseRating"));
         }
 
         [Fact]
@@ -95,16 +96,16 @@ namespace Lanlanix.JalleBex.Tests
         [Fact]
         public void Procedures_without_a_library_caller_run()
         {
-            Database.Execute("INSERT INTO Exchange (Code, StartDate, EndDate, Stage, CreateDate) VALUES ('OLD', '2020-01-01', '2020-12-31', 1, '2020-01-01'), ('NEW', '2020-01-01', '2099-12-31', 1, '2020-01-01')");
-            Database.Execute("INSERT INTO Purchase (IDPurchase, InvoiceNumber) VALUES (4, 'FA4')");
+            CartDb.Execute("INSERT INTO Exchange (Code, StartDate, EndDate, Stage, CreateDate) VALUES ('OLD', '2020-01-01', '2020-12-31', 1, '2020-01-01'), ('NEW', '2020-01-01', '2099-12-31', 1, '2020-01-01')");
+            CartDb.Execute("INSERT INTO Purchase (IDPurchase, InvoiceNumber) VALUES (4, 'FA4')");
             using (var context = new PELNEVOCartEntities())
             {
                 Assert.Equal(1, context.ProcessExchanges());
                 Assert.Contains("<NumeroDocumento>FA4</NumeroDocumento>", context.GetQualeDexXMLPurchase(4).Single());
                 Assert.Equal(1, context.InsertSatisfactionSurvey(true, false, null, true, true, true, "A", "WEB"));
             }
-            Assert.Equal("OLD", Database.Scalar("SELECT Code FROM Exchange WHERE Stage = 0"));
-            Assert.Equal(1L, Database.Scalar("SELECT count(*) FROM SatisfactionSurvey WHERE Recommend = 0 AND FindAll IS NULL"));
+            Assert.Equal("OLD", CartDb.Scalar("SELECT Code FROM Exchange WHERE Stage = 0"));
+            Assert.Equal(1L, CartDb.Scalar("SELECT count(*) FROM SatisfactionSurvey WHERE Recommend = 0 AND FindAll IS NULL"));
         }
     }
 }
