@@ -9,10 +9,6 @@ namespace Lanlanix.JalleBex.srv_Discount
     [DataContract]
     public class Message
     {
-        [DataMember]
-        public string Code { get; set; }
-        [DataMember]
-        public string Text { get; set; }
     }
 
     [DataContract]
@@ -52,10 +48,6 @@ namespace Lanlanix.JalleBex.srv_Purchase
     [DataContract]
     public class Message
     {
-        [DataMember]
-        public string Code { get; set; }
-        [DataMember]
-        public string Text { get; set; }
     }
 
     [DataContract]
