@@ -69,6 +69,7 @@ namespace Lanlanix.BLCart.Cart
         public CartClient Client { get; set; } = new CartClient();
         public List<CartProduct> Products { get; set; } = new List<CartProduct>();
         public List<string> Messages { get; set; } = new List<string>();
+        public List<string> Coupons { get; set; } = new List<string>();
 
         public static string getCartXML(Cart cart)
         {
@@ -101,13 +102,15 @@ namespace Lanlanix.BLCart.Cart
             return System.Configuration.ConfigurationManager.AppSettings["ToGoBcc"] ?? "";
         }
 
-        /// <summary>Coupon actions on a cart: with an empty coupon its coupons are removed.</summary>
+        /// <summary>Adds a coupon to a saved cart; an empty coupon removes the cart's coupons.</summary>
         public static bool AddOrDeleteCuponToCartWithCertificate(Guid idCart, string coupon, int action, int idProduct)
         {
             if (!Saved.TryGetValue(idCart, out Cart cart))
                 return false;
             if (string.IsNullOrEmpty(coupon))
-                cart.Messages.Add("COUPONREMOVED");
+                cart.Coupons.Clear();
+            else
+                cart.Coupons.Add(coupon);
             return true;
         }
     }
