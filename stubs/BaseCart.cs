@@ -131,10 +131,10 @@ namespace Lanlanix.BLCart.Cart
         [XmlIgnore]
         public ClientFullEntity MyUser { get; set; }
 
-        /// <summary>A cart is valid with a client, an address and at least one product.</summary>
+        /// <summary>A cart is valid with a client, an address and at least one product; the verdict is kept in _isValid.</summary>
         public bool IsValid
         {
-            get { return _isValid && Client != null && Client.IdClient > 0 && _purchaseInfo.Address != null && Products.Count > 0; }
+            get { return _isValid = Client != null && Client.IdClient > 0 && _purchaseInfo.Address != null && Products.Count > 0; }
             set { _isValid = value; }
         }
 
@@ -163,8 +163,7 @@ namespace Lanlanix.BLCart.Cart
         /// <summary>Saves the purchase of a valid cart and loads its buyer; CARTVAL0029 otherwise.</summary>
         void RegisterPurchase(bool pSendEmail)
         {
-            _isValid = IsValid;
-            if (!_isValid)
+            if (!IsValid)
             {
                 Messages.Add("CARTVAL0029");
                 return;
@@ -176,7 +175,6 @@ namespace Lanlanix.BLCart.Cart
                 Messages.Add("CARTVAL0030");
                 return;
             }
-            _purchaseInfo.PurchaseRegistered = true;
             var purchase = PurchaseManager.getPurchaseIdByID(_idPurchase);
             _purchaseInfo.OrderId = purchase.InvoiceNumber;
             _purchaseInfo.Status = purchase.PurchaseStatu.Name;
@@ -185,7 +183,7 @@ namespace Lanlanix.BLCart.Cart
                 _purchaseInfo.PurchaseEmailSended = SendEmail();
         }
 
-        /// <summary>Writes the purchase and its lines; returns the new purchase id.</summary>
+        /// <summary>Writes the purchase and its lines, marks it registered and returns its id.</summary>
         public long? SavePurchase(int status)
         {
             var client = new ClientFullEntity().GetClientById(Client.IdClient);
@@ -202,6 +200,7 @@ namespace Lanlanix.BLCart.Cart
             for (int i = 0; i < Products.Count; i++)
                 DALCart.CartDb.Execute("INSERT INTO PurchaseDetail (IDPurchase, NumLinea, Articulo, Cantidad, Precio) VALUES (@p0, @p1, @p2, @p3, @p4)",
                     id, i + 1, Products[i].SKU, Products[i].Quantity, Products[i].Price);
+            _purchaseInfo.PurchaseRegistered = true;
             return id;
         }
 

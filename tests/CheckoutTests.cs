@@ -136,7 +136,13 @@ namespace Lanlanix.JalleBex.Tests
             var cart = Cart();
             cart.Checkout(true);
             Assert.Equal(new[] { "CARTVAL0029" }, cart.Messages);
+            var miles = ReadyCart();
+            miles.Products.Clear();
+            miles.MilesPaymentCheckout(true, "LM1", "s1");
+            Assert.Equal(new[] { "CARTVAL0029" }, miles.Messages);
             Assert.Equal(0L, CartDb.Scalar("SELECT count(*) FROM Purchase"));
+            Assert.Equal(1L, CartDb.Scalar("SELECT count(*) FROM InventoryDetail WHERE IDInventoryDetail = @p0", miles.IdCart.ToString()));
+            Assert.Empty(PartnerServers.Mails);
         }
 
         [Fact]
@@ -149,6 +155,7 @@ namespace Lanlanix.JalleBex.Tests
             cart.MilesPaymentCheckout(false, "LM1", "s1");
             Assert.Empty(cart.Messages);
             Assert.True(cart.SendedToPrilevo);
+            Assert.True(cart.PurchaseInfo.PurchaseRegistered);
             Assert.Equal(50, PartnerServers.MilesBalances["LM1"]);
             long id = (long)CartDb.Scalar("SELECT IDPurchase FROM Purchase WHERE IDCart = @p0 AND Status = 2 AND InventoryCheck = 1", cart.IdCart.ToString());
             var payments = BLCart.Cart.Purchase.PaymentMethod.Miles.Envelope.Payments.Where(p => p.Item1 == id).ToList();

@@ -68,7 +68,7 @@ namespace Lanlanix.JalleBex.Tests
             PartnerServers.DokkaCampaigns["A"] = 10m;
             Guid cart = Guid.NewGuid();
             CartDb.Execute("INSERT INTO Product (IDProduct, SKU, Name, PriceWithTaxes) VALUES (1, 'A', 'a', 1000)");
-            CartDb.Execute("INSERT INTO InventoryDetail (IDInventoryDetail, ProductSKU, XMLDetail, CreateDate) VALUES (@p0, 'A', '<InventoryDetail ProductSKU=\"A\" Quantity=\"2\" LocalCartProductId=\"0\" />', '2026-01-01')", cart.ToString());
+            CartDb.Execute("INSERT INTO InventoryDetail (IDInventoryDetail, ProductSKU, XMLDetail, CreateDate) VALUES (@p0, 'A', '<InventoryDetail ProductSKU=\"A\" Quantity=\"2\" LocalCartProductId=\"0\" />', '2026-01-01')", cart.ToString().ToUpperInvariant());
             string value = CartCheckoutPrilevo.ApplyCouponsFromDokka(cart.ToString());
             Assert.Contains("\"TotalDescuento\": 200", value);
             Assert.Contains("<TotalDescuento>200", (string)CartDb.Scalar("SELECT ResponseXML FROM ExternalDiscountResponse WHERE IDCart = @p0", cart.ToString()));

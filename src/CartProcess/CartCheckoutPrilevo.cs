@@ -770,8 +770,7 @@ namespace Lanlanix.JalleBex.CartProcess
                         string resultwebservice = BLCart.Setting.XMLManagement.postXMLData(ConfigurationManager.AppSettings["MilesRedemptionURLService"], xml);
 
                         // postXMLData returns CARTVAL0051 instead of a body when the call fails.
-                        // That case rolls back with code 9 and uses CustomerReference, not
-                        // Client.IdClient.
+                        // That case rolls back with code 9.
                         if (resultwebservice != "CARTVAL0051")
                         {
                             Envelope.SaveMilesPayment(resultwebservice, "Response", _idPurchase);
@@ -856,7 +855,7 @@ namespace Lanlanix.JalleBex.CartProcess
                         else
                         {
                             Messages.Add("CARTVAL0043");
-                            PurchaseRollback(_idPurchase, Int32.Parse(CustomerReference), 9);
+                            PurchaseRollback(_idPurchase, Client.IdClient, 9);
                             return;
                         }
                     }
