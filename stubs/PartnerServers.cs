@@ -1,6 +1,6 @@
 // Stand-ins for the partner servers that cannot be had here: Prilevo (orders and discounts),
-// Dokka (discounts and inventory, also by chain), Fidelity, Ucontact, LifeMiles (SOAP and plain
-// XML posts) and an SMTP receiver. They listen on the addresses that the app settings give
+// Dokka (discounts and inventory, also by chain), Fidelity, Ucontact, LifeMiles (plain XML
+// redemption posts) and an SMTP receiver. They listen on the addresses that the app settings give
 // (127.0.0.1 here) and answer from what they receive and from the data the caller puts in the
 // lists below.
 using System;
@@ -41,7 +41,8 @@ namespace Lanlanix.JalleBex.Stubs
         public static readonly List<JObject> UcontactUsers = new List<JObject>();
         /// <summary>LifeMiles balances by member id.</summary>
         public static readonly Dictionary<string, int> MilesBalances = new Dictionary<string, int>();
-        public static readonly List<string> MilesSoapPosts = new List<string>();
+        /// <summary>Redemption requests LifeMiles took.</summary>
+        public static readonly List<string> MilesPosts = new List<string>();
         /// <summary>Raw messages the SMTP receiver took.</summary>
         public static readonly List<string> Mails = new List<string>();
 
@@ -64,7 +65,6 @@ namespace Lanlanix.JalleBex.Stubs
             Route("FidelityCreateUserService", FidelityCreate);
             Route("UcontactCreateUserURL", UcontactCreate);
             Route("MilesRedemptionURLService", MilesRedemption);
-            Route("PostMilesProxyHttpsSoap12Endpoint", MilesSoap);
             foreach (var prefix in routes.Keys.Select(u => new Uri(u).GetLeftPart(UriPartial.Authority) + "/").Distinct())
             {
                 var listener = new HttpListener();
@@ -215,6 +215,7 @@ namespace Lanlanix.JalleBex.Stubs
         /// </summary>
         static string MilesRedemption(HttpListenerRequest request, string body)
         {
+            lock (MilesPosts) MilesPosts.Add(body);
             var document = new XmlDocument();
             document.LoadXml(body);
             var posting = document.SelectSingleNode("/Envelope/Body/PostingRequest");
@@ -236,18 +237,6 @@ namespace Lanlanix.JalleBex.Stubs
                 }
             }
             return "<Envelope><Body><PostingResponse><response_code>" + code + "</response_code><autho_num>" + auth + "</autho_num></PostingResponse></Body></Envelope>";
-        }
-
-        static string MilesSoap(HttpListenerRequest request, string body)
-        {
-            var document = new XmlDocument();
-            document.LoadXml(body);
-            var posted = document.GetElementsByTagName("pMilesPostingRequest", "http://tempuri.org/");
-            if (posted.Count == 0)
-                throw new InvalidOperationException("postMilesStr sin solicitud");
-            lock (MilesSoapPosts) MilesSoapPosts.Add(posted[0].InnerText);
-            return "<s:Envelope xmlns:s=\"http://www.w3.org/2003/05/soap-envelope\"><s:Body><postMilesStrResponse xmlns=\"http://tempuri.org/\"><postMilesStrResult>"
-                + System.Security.SecurityElement.Escape(MilesRedemption(request, posted[0].InnerText)) + "</postMilesStrResult></postMilesStrResponse></s:Body></s:Envelope>";
         }
 
         void ServeSmtp()

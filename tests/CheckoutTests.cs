@@ -89,7 +89,7 @@ namespace Lanlanix.JalleBex.Tests
         {
             var pickup = new CartAddress { IdDeliveryMethod = 1, IdShop = 2, ToSave = true };
             Assert.True(Cart().AddReplaceClientAddress(pickup));
-            Assert.True(pickup.IsOpen);
+            Assert.Equal((true, 2), (pickup.IsOpen, pickup.IdShop));
             Assert.Contains(pickup, CartAddress.Saved.Values);
             var cart = Cart();
             Assert.False(cart.AddReplaceClientAddress(new CartAddress { IdDeliveryMethod = 1, IdShop = 3 }));
@@ -161,7 +161,7 @@ namespace Lanlanix.JalleBex.Tests
             var payments = BLCart.Cart.Purchase.PaymentMethod.Miles.Envelope.Payments.Where(p => p.Item1 == id).ToList();
             Assert.Equal(new[] { "Request", "Response" }, payments.Select(p => p.Item2));
             Assert.Contains("<response_code>000</response_code>", payments[1].Item3);
-            Assert.Contains(PartnerServers.MilesSoapPosts, p => p.Contains("<member_id>LM1</member_id>"));
+            Assert.Single(PartnerServers.MilesPosts, p => p.Contains("<member_id>LM1</member_id>"));
         }
 
         [Fact]

@@ -241,6 +241,7 @@ namespace Lanlanix.JalleBex.CartProcess
                 pAddress.IsOpen = Lanlanix.BLCart.Shop.Shop.CheckShopAvailability(pAddress.IdShop, pAddress.IdDeliveryMethod, IDDeliveryArea);
                 if (pAddress.ToSave)
                 {
+                    int validatedIdShop = pAddress.IdShop;
                     //Restaura idShop del shop seleccionado en caso de operar con tiempo de entrega en Servicio de Domicilio
                     pAddress.IdShop = originalIdShop;
 
@@ -256,9 +257,9 @@ namespace Lanlanix.JalleBex.CartProcess
                         pAddress.ToSave = false;
                     }
 
-                    // After saving, IdShop is set to tempIdShop. This is 0 when no replacement
-                    // shop was found in this call.
-                    pAddress.IdShop = tempIdShop; //Esto es un hack para que funcione el si no se puede grabar
+                    // After saving, IdShop goes back to the shop that passed validation (the
+                    // replacement shop when one was found).
+                    pAddress.IdShop = validatedIdShop; //Esto es un hack para que funcione el si no se puede grabar
 
                 }
                 else
@@ -334,7 +335,7 @@ namespace Lanlanix.JalleBex.CartProcess
                 }
                 catch (Exception exc)
                 {
-
+                    new ErrorHandler().ErrorLog(exc, Int16.Parse(ConfigurationManager.AppSettings["IDSourceApp"]));
                 }
                 //Si no se manda entonces se notifica a la tienda
                 if (!SendedToPrilevo)
@@ -418,7 +419,7 @@ namespace Lanlanix.JalleBex.CartProcess
                 }
                 catch (Exception exc)
                 {
-
+                    new ErrorHandler().ErrorLog(exc, Int16.Parse(ConfigurationManager.AppSettings["IDSourceApp"]));
                 }
                 //Si no se manda entonces se notifica a la tienda
                 if (!SendedToPrilevo)
@@ -519,7 +520,7 @@ namespace Lanlanix.JalleBex.CartProcess
                 }
                 catch (Exception exc)
                 {
-
+                    new ErrorHandler().ErrorLog(exc, Int16.Parse(ConfigurationManager.AppSettings["IDSourceApp"]));
                 }
 
                 //Si no se manda entonces se notifica a la tienda
@@ -610,7 +611,7 @@ namespace Lanlanix.JalleBex.CartProcess
                 }
                 catch (Exception exc)
                 {
-
+                    new ErrorHandler().ErrorLog(exc, Int16.Parse(ConfigurationManager.AppSettings["IDSourceApp"]));
                 }
 
 
@@ -759,12 +760,6 @@ namespace Lanlanix.JalleBex.CartProcess
 
 
                         string xmlEnv = Lanlanix.Shared.Request.ResponseObject.Serialize<BLCart.Cart.Purchase.PaymentMethod.Miles.Envelope>(envelope);
-
-                        srv_LifeMiles.PostMilesProxyPortTypeClient ws2 = new srv_LifeMiles.PostMilesProxyPortTypeClient("PostMilesProxyHttpsSoap12Endpoint");
-
-                        // Both the SOAP client call and the HTTP post below send the same XML.
-                        // Only the reply from the post is parsed.
-                        ws2.postMilesStr(xml);
 
                         //Consumir el servicio
                         string resultwebservice = BLCart.Setting.XMLManagement.postXMLData(ConfigurationManager.AppSettings["MilesRedemptionURLService"], xml);
@@ -1653,7 +1648,6 @@ namespace Lanlanix.JalleBex.CartProcess
                 }
                 else
                 {
-                    JalleBex.Client.Ucontact.SaveResponseUcontact(idclient, result, createUser);
                     return false;
                 }
             }

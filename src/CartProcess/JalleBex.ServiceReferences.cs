@@ -1,8 +1,5 @@
-using System;
-using System.Configuration;
 using System.Runtime.Serialization;
 using System.ServiceModel;
-using System.ServiceModel.Channels;
 
 namespace Lanlanix.JalleBex.srv_Discount
 {
@@ -81,23 +78,5 @@ namespace Lanlanix.JalleBex.srv_LifeMiles
     {
         [MessageBodyMember(Namespace = "http://tempuri.org/", Order = 0)]
         public string postMilesStrResult;
-    }
-
-    /// <summary>
-    /// Client of the miles posting service. .NET has no endpoint configuration, so the client
-    /// builds its SOAP 1.2 binding and reads the address from the app setting named like the endpoint.
-    /// </summary>
-    public class PostMilesProxyPortTypeClient : ClientBase<PostMilesProxyPortType>
-    {
-        public PostMilesProxyPortTypeClient(string endpointConfigurationName)
-            : base(new CustomBinding(new TextMessageEncodingBindingElement(MessageVersion.Soap12, System.Text.Encoding.UTF8), new HttpTransportBindingElement()),
-                   new EndpointAddress(ConfigurationManager.AppSettings[endpointConfigurationName]))
-        {
-        }
-
-        public string postMilesStr(string pMilesPostingRequest)
-        {
-            return Channel.postMilesStr(new postMilesStrRequest { pMilesPostingRequest = pMilesPostingRequest }).postMilesStrResult;
-        }
     }
 }
