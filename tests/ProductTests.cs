@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using DALCart;
 using Xunit;
 
@@ -34,6 +36,14 @@ namespace Lanlanix.JalleBex.Tests
             var list = products.GetAllReducedProductsByFilter(10);
             Assert.True(list[0].IsAvailable);
             Assert.False(list[1].IsAvailable);
+            var attribute = new Product.ProductAttribute { IsAvailable = true };
+            Assert.False(attribute.IsAvailable);
+            attribute.IsShopAvailable = true;
+            var serializer = new DataContractSerializer(typeof(Product.ProductAttribute));
+            var stream = new MemoryStream();
+            serializer.WriteObject(stream, attribute);
+            stream.Position = 0;
+            Assert.True(((Product.ProductAttribute)serializer.ReadObject(stream)).IsAvailable);
         }
 
         [Fact]

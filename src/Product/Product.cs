@@ -98,21 +98,16 @@ namespace Lanlanix.JalleBex.Product
         {
             get
             {
-                // Reading this folds IsCurrentlyTimeAvailable and IsShopAvailable into the stored
-                // flag. After one read while either flag is false, the value stays false even if
-                // that flag later becomes true.
-                this._isAvailable = this._isAvailable && this.IsCurrentlyTimeAvailable && this.IsShopAvailable;
-                return this._isAvailable;
+                // Reading this folds IsCurrentlyTimeAvailable and IsShopAvailable in; the stored
+                // flag is left as it was set.
+                return this._isAvailable && this.IsCurrentlyTimeAvailable && this.IsShopAvailable;
             }
             set
             {
                 this._isAvailable = value;
             }
         }
-        /// <summary>
-        /// This is not a DataMember, so WCF clients never receive it. It reaches them only through
-        /// its effect on IsAvailable.
-        /// </summary>
+        [DataMember]
         [XmlAttribute()]
         public bool IsCurrentlyTimeAvailable
         {

@@ -56,10 +56,8 @@ namespace Lanlanix.JalleBex.Product
         {
             get
             {
-                // Reading this folds IsShopAvailable into the stored flag. Once it reads false
-                // because the shop flag was false, it stays false.
-                this._isAvailable = this._isAvailable && this.IsShopAvailable;
-                return this._isAvailable;
+                // Reading this folds IsShopAvailable in; the stored flag is left as it was set.
+                return this._isAvailable && this.IsShopAvailable;
             }
             set
             {
@@ -105,9 +103,7 @@ namespace Lanlanix.JalleBex.Product
                 this._iDProductAttribute = value;
             }
         }
-        /// <summary>
-        /// This is not a DataMember, so WCF clients see shop availability only through IsAvailable.
-        /// </summary>
+        [DataMember]
         [XmlAttribute()]
         public bool IsShopAvailable 
         {

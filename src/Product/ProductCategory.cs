@@ -7,7 +7,7 @@ namespace Lanlanix.JalleBex.Product
     /// Category of a product. IDProductCategoryParent and ParentName point to the parent category.
     /// </summary>
     [DataContract]
-    [XmlRoot(ElementName = "ImageFile", IsNullable = false)]
+    [XmlRoot(ElementName = "ProductCategory", IsNullable = false)]
     public class ProductCategory
     {
        /// <summary>
