@@ -178,7 +178,7 @@ namespace Lanlanix.JalleBex.Inventory
                 //LOG exception
                 Exception _ex = new Exception("Error sp ineventario- " +
                                                    "Request: " + IDShop.ToString() + " , " + IDClientAddress.ToString() + " , " +
-                                                            IDDeliveryMethod.ToString() + " , " + ProductsSKU.ToString() + " , " + ProductsQuantity.ToString() + " , " + IDCart.ToString(), _exEX);
+                                                            IDDeliveryMethod.ToString() + " , " + ProductsSKU + " , " + ProductsQuantity + " , " + IDCart, _exEX);
 
 
 
@@ -265,7 +265,7 @@ namespace Lanlanix.JalleBex.Inventory
                 //LOG exception
                 Exception _ex = new Exception("Error sp ineventario- " +
                                                    "Request: " + IDShop.ToString() + " , " + IDClientAddress.ToString() + " , " +
-                                                            IDDeliveryMethod.ToString() + " , " + ProductsJson + " , "+ IDCart.ToString(), _exEX);
+                                                            IDDeliveryMethod.ToString() + " , " + ProductsJson + " , "+ IDCart, _exEX);
 
 
 

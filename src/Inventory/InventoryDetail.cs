@@ -60,9 +60,8 @@ namespace Lanlanix.JalleBex.Inventory
                 // Errors are logged under the IDSourceApp setting; a missing or non-numeric
                 // setting makes Int16.Parse throw from inside this catch.
                 new BLEcommerce.Config.Error.ErrorHandler().ErrorLog(ex, Int16.Parse(ConfigurationManager.AppSettings["IDSourceApp"]));
-                // On failure false is returned, which reads the same as "every product can be
-                // delivered within one hour".
-                return false;
+                // On failure true is returned, so no delivery within one hour is promised.
+                return true;
 
             }
         }
