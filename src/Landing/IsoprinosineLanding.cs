@@ -122,9 +122,10 @@ namespace Lanlanix.JalleBex.Landing
                 // the current row.
                 using (var context = new PELNEVOCartEntities())
                 {
-                    // When IDIsoprinosineLanding is 0 or -1 no row normally matches, so a new
-                    // entity is built below.
+                    // When IDIsoprinosineLanding is 0 or -1, or its row is no longer on record,
+                    // no row matches, so a new entity is built below.
                     var isoprinosineLanding = context.IsoprinosineLandings.Where(s => s.IDIsoprinosineLanding == IDIsoprinosineLanding).FirstOrDefault();
+                    bool isNew = isoprinosineLanding == null;
 
                     if (isoprinosineLanding == null)
                         isoprinosineLanding = new Model.IsoprinosineLanding();
@@ -154,14 +155,16 @@ namespace Lanlanix.JalleBex.Landing
                     isoprinosineLanding.PaymentMethod = PaymentMethod;
                     isoprinosineLanding.PayWith = PayWith;
                     isoprinosineLanding.AcceptInformedConsent = AcceptInformedConsent;
-                    // The stored consent date is the end of today, not the moment of saving:
-                    // saving at 09:15 stores today at 23:59:59.
-                    isoprinosineLanding.InformedConsentDate = DateTime.Now.Date.AddHours(23).AddMinutes(59).AddSeconds(59);
+                    // The consent date is the end of the day consent is first saved, not the
+                    // moment of saving: saving at 09:15 stores that day at 23:59:59. Later saves
+                    // keep it.
+                    if (AcceptInformedConsent && isoprinosineLanding.InformedConsentDate == default(DateTime))
+                        isoprinosineLanding.InformedConsentDate = DateTime.Now.Date.AddHours(23).AddMinutes(59).AddSeconds(59);
                     isoprinosineLanding.Status = Status;
                     
-                    // 0 and -1 both mean a new order; any other id is treated as an update of the
-                    // row loaded above, and only then are update audit fields set.
-                    if (IDIsoprinosineLanding != 0 && IDIsoprinosineLanding != -1)
+                    // A row loaded above is updated, and only then are update audit fields set;
+                    // otherwise the order is new.
+                    if (!isNew)
                     {
                         isoprinosineLanding.UpdateDate = DateTime.Now;
                         isoprinosineLanding.UpdateProgId = ProgID;
