@@ -47,7 +47,6 @@ namespace Lanlanix.JalleBex.Stubs
         public static readonly List<string> Mails = new List<string>();
 
         static readonly HashSet<string> fidelityTokens = new HashSet<string>();
-        static readonly HashSet<string> redeemed = new HashSet<string>();
         readonly List<HttpListener> listeners = new List<HttpListener>();
         readonly Dictionary<string, Func<HttpListenerRequest, string, string>> routes = new Dictionary<string, Func<HttpListenerRequest, string, string>>();
         TcpListener smtp;
@@ -210,8 +209,8 @@ namespace Lanlanix.JalleBex.Stubs
         }
 
         /// <summary>
-        /// Redeems the posted miles once per transaction: 000 and an authorisation number when the
-        /// member has them (or the transaction was redeemed already), 101 when not.
+        /// Redeems the posted miles: 000 and an authorisation number when the member has them, 101
+        /// when not.
         /// </summary>
         static string MilesRedemption(HttpListenerRequest request, string body)
         {
@@ -224,14 +223,9 @@ namespace Lanlanix.JalleBex.Stubs
             string code = "101", auth = "";
             lock (MilesBalances)
             {
-                bool approved = redeemed.Contains(transaction);
-                if (!approved && MilesBalances.TryGetValue(member, out int balance) && balance >= amount)
+                if (MilesBalances.TryGetValue(member, out int balance) && balance >= amount)
                 {
                     MilesBalances[member] = balance - amount;
-                    approved = redeemed.Add(transaction);
-                }
-                if (approved)
-                {
                     code = "000";
                     auth = "AUT" + transaction;
                 }
