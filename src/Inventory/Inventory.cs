@@ -132,14 +132,14 @@ namespace Lanlanix.JalleBex.Inventory
 
                 // The result is read lazily in the foreach below, so the query runs inside the
                 // scope and under the 360 second timeout set above.
-                var _queryResul = _db.GetProductInventory(IDShop, IDClientAddress, IDDeliveryMethod, ProductsSKU, ProductsQuantity, IDCart);
+                var _queryResult = _db.GetProductInventory(IDShop, IDClientAddress, IDDeliveryMethod, ProductsSKU, ProductsQuantity, IDCart);
 
 
                     
 
                 // Rows whose InventoryDetail is null get a null detail list, not an empty one.
                 // Callers must check for null before reading details.
-                foreach (var _inventory in _queryResul)
+                foreach (var _inventory in _queryResult)
                 {
                     _inventoryResponse.Add(new InventoryResponse
                     {
@@ -172,27 +172,27 @@ namespace Lanlanix.JalleBex.Inventory
 
 
             }
-            catch (Exception _exEX)
+            catch (Exception _ex)
             {
 
                 //LOG exception
-                Exception _ex = new Exception("Error sp ineventario- " +
+                Exception _exception = new Exception("Error sp ineventario- " +
                                                    "Request: " + IDShop.ToString() + " , " + IDClientAddress.ToString() + " , " +
-                                                            IDDeliveryMethod.ToString() + " , " + ProductsSKU + " , " + ProductsQuantity + " , " + IDCart, _exEX);
+                                                            IDDeliveryMethod.ToString() + " , " + ProductsSKU + " , " + ProductsQuantity + " , " + IDCart, _ex);
 
 
 
                 // This parses IDSourceApp from app settings on every failure. If the key is
                 // missing or not a short, the parse throws inside the catch and that exception
                 // replaces the original one.
-                new ErrorHandler().ErrorLog(_ex, short.Parse(ConfigurationManager.AppSettings["IDSourceApp"]));
+                new ErrorHandler().ErrorLog(_exception, short.Parse(ConfigurationManager.AppSettings["IDSourceApp"]));
 
 
 
 
                 // The wrapped exception with the request values is only logged. The caller
                 // receives the original exception.
-                throw _exEX;
+                throw _ex;
             }
         }
 
@@ -220,9 +220,9 @@ namespace Lanlanix.JalleBex.Inventory
 
                         // The procedure is called once per request, and its rows are read while
                         // the transaction is still open.
-                        var _queryResul = _db.GetProductInventoryJSON(IDShop, IDClientAddress, IDDeliveryMethod, ProductsJson, IDCart);
+                        var _queryResult = _db.GetProductInventoryJSON(IDShop, IDClientAddress, IDDeliveryMethod, ProductsJson, IDCart);
 
-                        foreach (var _inventory in _queryResul)
+                        foreach (var _inventory in _queryResult)
                         {
 
                             InventoryResponse _inventoryResponse = new InventoryResponse();
@@ -259,22 +259,22 @@ namespace Lanlanix.JalleBex.Inventory
 
 
             }
-            catch (Exception _exEX)
+            catch (Exception _ex)
             {
 
                 //LOG exception
-                Exception _ex = new Exception("Error sp ineventario- " +
+                Exception _exception = new Exception("Error sp ineventario- " +
                                                    "Request: " + IDShop.ToString() + " , " + IDClientAddress.ToString() + " , " +
-                                                            IDDeliveryMethod.ToString() + " , " + ProductsJson + " , "+ IDCart, _exEX);
+                                                            IDDeliveryMethod.ToString() + " , " + ProductsJson + " , "+ IDCart, _ex);
 
 
 
-                new ErrorHandler().ErrorLog(_ex, short.Parse(ConfigurationManager.AppSettings["IDSourceApp"]));
+                new ErrorHandler().ErrorLog(_exception, short.Parse(ConfigurationManager.AppSettings["IDSourceApp"]));
 
 
 
 
-                throw _exEX;
+                throw _ex;
             }
         }
 
@@ -296,10 +296,10 @@ namespace Lanlanix.JalleBex.Inventory
 
                         ((IObjectContextAdapter)_db).ObjectContext.CommandTimeout = 360;
 
-                        var _queryResul = _db.GetProductsInventoryWithoutInventory(IDShop, IDClientAddress, IDDeliveryMethod, ProductsSKU, ProductsQuantity, IDCart);
+                        var _queryResult = _db.GetProductsInventoryWithoutInventory(IDShop, IDClientAddress, IDDeliveryMethod, ProductsSKU, ProductsQuantity, IDCart);
 
 
-                        foreach (var _inventory in _queryResul)
+                        foreach (var _inventory in _queryResult)
                         {
                             _inventoryResponse.Add(new InventoryResponse
                             {
@@ -330,18 +330,18 @@ namespace Lanlanix.JalleBex.Inventory
 
 
             }
-            catch (Exception _exEX)
+            catch (Exception _ex)
             {
 
                 //LOG exception
-                Exception _ex = new Exception("Error sp ineventario", _exEX);
+                Exception _exception = new Exception("Error sp ineventario", _ex);
 
-                new ErrorHandler().ErrorLog(_ex, short.Parse(ConfigurationManager.AppSettings["IDSourceApp"]));
-
-
+                new ErrorHandler().ErrorLog(_exception, short.Parse(ConfigurationManager.AppSettings["IDSourceApp"]));
 
 
-                throw _exEX;
+
+
+                throw _ex;
             }
         }
 
@@ -352,7 +352,7 @@ namespace Lanlanix.JalleBex.Inventory
         /// </summary>
         public static bool DeleteProductInventotyByIDCart(string IDCart)
         {
-            int _reponse = 0;
+            int _response = 0;
             try
             {
                 using (PELNEVOCartEntities _db = new PELNEVOCartEntities())
@@ -375,13 +375,13 @@ namespace Lanlanix.JalleBex.Inventory
                     }
 
                     // Enviar
-                    _reponse = _db.SaveChanges();
+                    _response = _db.SaveChanges();
 
 
 
                 }
 
-                return _reponse > 0;
+                return _response > 0;
 
             }
             catch (Exception _ex)
@@ -405,9 +405,9 @@ namespace Lanlanix.JalleBex.Inventory
                 {
 
 
-                    var _queryResul = _db.GetProductInventory(IDShop, IDClientAddress, IDDeliveryMethod, ProductsSKU, ProductsQuantity, "");
+                    var _queryResult = _db.GetProductInventory(IDShop, IDClientAddress, IDDeliveryMethod, ProductsSKU, ProductsQuantity, "");
 
-                    foreach (var _inventory in _queryResul)
+                    foreach (var _inventory in _queryResult)
                     {
                         _inventoryResponse.Add(new InventoryResponse
                         {
@@ -458,9 +458,9 @@ namespace Lanlanix.JalleBex.Inventory
 
                     
 
-                    var _queryResul = _db.GetBoxInventorySkus(ProductsSKU);
+                    var _queryResult = _db.GetBoxInventorySkus(ProductsSKU);
 
-                    foreach (var _sku in _queryResul)
+                    foreach (var _sku in _queryResult)
                     {
                         SKUs = _sku;
                     }
@@ -588,9 +588,9 @@ namespace Lanlanix.JalleBex.Inventory
                 // the colon would fail the check.
                 if (!result.Contains("\"Ok\":true"))
                 {
-                    Exception _foz = new Exception("Error al consultar descuento | request: " + request + " | result: " + result, null);
+                    Exception _exception = new Exception("Error al consultar descuento | request: " + request + " | result: " + result, null);
 
-                    new ErrorHandler().ErrorLog(_foz, short.Parse(ConfigurationManager.AppSettings["IDSourceApp"]));
+                    new ErrorHandler().ErrorLog(_exception, short.Parse(ConfigurationManager.AppSettings["IDSourceApp"]));
                     // Clears the reply so a service error body never reaches the caller.
                     result = "";
                 }
@@ -599,9 +599,9 @@ namespace Lanlanix.JalleBex.Inventory
             catch (Exception ex)
             {
 
-                Exception _doz = new Exception("Error al consultar descuento |  " + request, null);
+                Exception _exception = new Exception("Error al consultar descuento |  " + request, null);
 
-                new ErrorHandler().ErrorLog(_doz, short.Parse(ConfigurationManager.AppSettings["IDSourceApp"]));
+                new ErrorHandler().ErrorLog(_exception, short.Parse(ConfigurationManager.AppSettings["IDSourceApp"]));
 
                 // Two log entries are written: first the request context, then the raw exception.
                 new ErrorHandler().ErrorLog(ex, short.Parse(ConfigurationManager.AppSettings["IDSourceApp"]));
@@ -625,9 +625,9 @@ namespace Lanlanix.JalleBex.Inventory
             {
                 using (PELNEVOCartEntities _db = new PELNEVOCartEntities())
                 {
-                    var _queryResul = _db.DokkaInventoryRequest(IDCart, ProductsSKU);
+                    var _queryResult = _db.DokkaInventoryRequest(IDCart, ProductsSKU);
 
-                    foreach (var _request in _queryResul)
+                    foreach (var _request in _queryResult)
                     {
                         request = _request;
 
@@ -642,9 +642,9 @@ namespace Lanlanix.JalleBex.Inventory
             {
 
                 //LOG exception
-                Exception _foz = new Exception("Error sp DokkaInventoryRequest | IDCart: " + IDCart + " | SKUs: " + ProductsSKU, _ex);
+                Exception _exception = new Exception("Error sp DokkaInventoryRequest | IDCart: " + IDCart + " | SKUs: " + ProductsSKU, _ex);
 
-                new ErrorHandler().ErrorLog(_foz, short.Parse(ConfigurationManager.AppSettings["IDSourceApp"]));
+                new ErrorHandler().ErrorLog(_exception, short.Parse(ConfigurationManager.AppSettings["IDSourceApp"]));
 
 
 
@@ -675,9 +675,9 @@ namespace Lanlanix.JalleBex.Inventory
 
                 if (!result.Contains("\"Ok\":true"))
                 {
-                    Exception _foz = new Exception("Error al consultar inventario por cadena | request: " + request + " | result: " + result, null);
+                    Exception _exception = new Exception("Error al consultar inventario por cadena | request: " + request + " | result: " + result, null);
 
-                    new ErrorHandler().ErrorLog(_foz, short.Parse(ConfigurationManager.AppSettings["IDSourceApp"]));
+                    new ErrorHandler().ErrorLog(_exception, short.Parse(ConfigurationManager.AppSettings["IDSourceApp"]));
                     result = "";
                 }
 
@@ -685,9 +685,9 @@ namespace Lanlanix.JalleBex.Inventory
             catch (Exception ex)
             {
 
-                Exception _doz = new Exception("Error al consultar inventario por cadena |  " + request, null);
+                Exception _exception = new Exception("Error al consultar inventario por cadena |  " + request, null);
 
-                new ErrorHandler().ErrorLog(_doz, short.Parse(ConfigurationManager.AppSettings["IDSourceApp"]));
+                new ErrorHandler().ErrorLog(_exception, short.Parse(ConfigurationManager.AppSettings["IDSourceApp"]));
 
                 new ErrorHandler().ErrorLog(ex, short.Parse(ConfigurationManager.AppSettings["IDSourceApp"]));
 
@@ -741,9 +741,9 @@ namespace Lanlanix.JalleBex.Inventory
             {
 
                 //LOG exception
-                Exception _foz = new Exception("Error sp DokkaInventoryProcess | IDCart: " + IDCart + " | response: " + response, _ex);
+                Exception _exception = new Exception("Error sp DokkaInventoryProcess | IDCart: " + IDCart + " | response: " + response, _ex);
 
-                new ErrorHandler().ErrorLog(_foz, short.Parse(ConfigurationManager.AppSettings["IDSourceApp"]));
+                new ErrorHandler().ErrorLog(_exception, short.Parse(ConfigurationManager.AppSettings["IDSourceApp"]));
 
                 return false;
             }
