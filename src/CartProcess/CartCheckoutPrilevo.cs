@@ -25,7 +25,6 @@ namespace Lanlanix.JalleBex.CartProcess
     using Lanlanix.JalleBex.Inventory;
     using System.Runtime.Serialization;
     using BLCart.Promotion.Coupon;
-    using System.Net;
     using System.IO;
     using Newtonsoft.Json;
     using Lanlanix.JalleBex.Model;
@@ -742,7 +741,7 @@ namespace Lanlanix.JalleBex.CartProcess
                             Lanlanix.BLCart.Cart.Purchase.PurchaseManager.saveCredomaticRequest(
                               new Credomaticpurchase()
                               {
-                                  time = ((Int32)(DateTime.UtcNow.Subtract(new DateTime(1970, 1, 1)))
+                                  time = ((Int32)(DateTime.UtcNow.Subtract(DateTime.UnixEpoch))
                                    .TotalSeconds).ToString(),
                                   type = "",
                                   processor_id = ConfigurationManager.AppSettings["CProcessor"],
@@ -758,8 +757,6 @@ namespace Lanlanix.JalleBex.CartProcess
                               }, _idPurchase);
                         }
 
-
-                        string xmlEnv = Lanlanix.Shared.Request.ResponseObject.Serialize<BLCart.Cart.Purchase.PaymentMethod.Miles.Envelope>(envelope);
 
                         //Consumir el servicio
                         string resultwebservice = BLCart.Setting.XMLManagement.postXMLData(ConfigurationManager.AppSettings["MilesRedemptionURLService"], xml);
@@ -1128,7 +1125,7 @@ namespace Lanlanix.JalleBex.CartProcess
                         // item. An empty result leaves the old discounts in place.
                         if (discountResult != null && discountResult.Count > 0)
                         {
-                            List<TempGiftCertificateProductDiscount> pg = context.TempGiftCertificateProductDiscounts.Where(a => a.IDCart == IDCart).Select(b => b).ToList();
+                            List<TempGiftCertificateProductDiscount> pg = context.TempGiftCertificateProductDiscounts.Where(a => a.IDCart == IDCart).ToList();
 
                             foreach (TempGiftCertificateProductDiscount item2 in pg)
                                 context.TempGiftCertificateProductDiscounts.Remove(item2);
@@ -1212,14 +1209,13 @@ namespace Lanlanix.JalleBex.CartProcess
         public static string ApplyCouponsFromDokka(string IDCart)
         {
             string resultString = null;
-            List<string> list = new List<string>();
 
             try
             {
                 // IDCart has to be a valid GUID. Otherwise the exception is logged and null is
                 // returned.
-                Guid purchaseId = new Guid(IDCart);
-                CleanExternalDiscountResponse(purchaseId);
+                Guid cartId = new Guid(IDCart);
+                CleanExternalDiscountResponse(cartId);
 
                 string url = ConfigurationManager.AppSettings["DokkaDiscountURL"];
 
@@ -1238,7 +1234,7 @@ namespace Lanlanix.JalleBex.CartProcess
                         Exception exc = new Exception("Error al enviar consulta descuentos dokka |  " + System.Convert.ToString(response.Messages), null);
                         new ErrorHandler().ErrorLog(exc, Int16.Parse(ConfigurationManager.AppSettings["IDSourceApp"]));
                         //Clear saved values.
-                        CleanExternalDiscountResponse(purchaseId);
+                        CleanExternalDiscountResponse(cartId);
                         //Return null, so that the process cant find any coupona or result , and cant let the user continue.
                         Lanlanix.BLCart.Cart.Cart.AddOrDeleteCuponToCartWithCertificate(Guid.Parse(IDCart), "", 3, 0);
                     }
@@ -1248,7 +1244,7 @@ namespace Lanlanix.JalleBex.CartProcess
                         //Prepare result for entity saving
                         ExternalDiscount external = ResponseObject.Deserialize<ExternalDiscount>(resultString);
                         string resultStringXML = XMLManager.GetObjectXMl< ExternalDiscount >(external);
-                        SaveExternalDiscountResponse(purchaseId, item ,resultString, resultStringXML);
+                        SaveExternalDiscountResponse(cartId, item ,resultString, resultStringXML);
 
                     }
                 }
@@ -1351,11 +1347,11 @@ namespace Lanlanix.JalleBex.CartProcess
             bool result = false;
             try
             {
-                Guid purchase = new Guid(IDCart);
+                Guid cartId = new Guid(IDCart);
                 
                 using (var context = new Lanlanix.JalleBex.Model.PELNEVOCartEntities())
                 {
-                    context.ProcessExternalDiscount(purchase);
+                    context.ProcessExternalDiscount(cartId);
                     result = true;
                 }
                 return result;
@@ -1380,7 +1376,6 @@ namespace Lanlanix.JalleBex.CartProcess
                 using (var context = new Lanlanix.JalleBex.Model.PELNEVOCartEntities())
                 {
                     PurchaseRating pr = new PurchaseRating();
-                    pr = new PurchaseRating();
                     pr.InvoiceNumber =  request.InvoiceNumber;
 	                pr.PurchaseRating1 = request.PurchaseRating;
                     pr.ShippingRating = request.ShippingRating;
@@ -1434,11 +1429,11 @@ namespace Lanlanix.JalleBex.CartProcess
                 loginFidelityPetition.ContentType = "application/json; charset=utf-8";
 
 
-                using (var streamWriter = loginFidelityPetition.GetRequestStream())
+                using (var requestStream = loginFidelityPetition.GetRequestStream())
                 {
-                    using (var streamWriter2 = new StreamWriter(streamWriter))
+                    using (var streamWriter = new StreamWriter(requestStream))
                     {
-                        streamWriter2.Write(loginFidelityRequest);
+                        streamWriter.Write(loginFidelityRequest);
                     }
                 }
                 using (var response = loginFidelityPetition.GetResponse())
@@ -1478,11 +1473,11 @@ namespace Lanlanix.JalleBex.CartProcess
                 request.ContentType = "application/json; charset=utf-8";
                 request.Headers["Authorization"] = fidLoginToken.token;
 
-                using (var streamWriter = request.GetRequestStream())
+                using (var requestStream = request.GetRequestStream())
                 {
-                    using (var streamWriter2 = new StreamWriter(streamWriter))
+                    using (var streamWriter = new StreamWriter(requestStream))
                     {
-                        streamWriter2.Write(dataFidelityObject);
+                        streamWriter.Write(dataFidelityObject);
                     }
                 }
                 using (var response = request.GetResponse())
@@ -1602,7 +1597,7 @@ namespace Lanlanix.JalleBex.CartProcess
 
                 creq.USER = Lanlanix.BLCart.Setting.Settings.UcontactCreateUserUser;
                 creq.PASSWORD = Lanlanix.BLCart.Setting.Settings.UcontactCreateUserPass;
-                creq.PROYECTO = Lanlanix.BLCart.Setting.Settings.UcontactCreateUserProyect; ;
+                creq.PROYECTO = Lanlanix.BLCart.Setting.Settings.UcontactCreateUserProyect;
                 creq.TIPO_IDENTIFICACION = typeId;
                 creq.NUMERO_IDENTIFICACION = identification;
                 creq.NOMBRE_COMPLETO = fullName;
@@ -1612,7 +1607,7 @@ namespace Lanlanix.JalleBex.CartProcess
                 creq.MAYOR_EDAD = "AC"; //"AC" si en mayor de edad o "NA" para indicar que es menor
                 request = Newtonsoft.Json.JsonConvert.SerializeObject(creq);
 
-                JalleBex.Client.Ucontact.SaveRequestUcontact(idclient, request.ToString(), createUser);
+                JalleBex.Client.Ucontact.SaveRequestUcontact(idclient, request, createUser);
 
                 ServicePointManager.Expect100Continue = true;
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
@@ -1623,18 +1618,18 @@ namespace Lanlanix.JalleBex.CartProcess
                 UserPetition.ContentType = "application/json; charset=utf-8";
 
 
-                using (var streamWriter = UserPetition.GetRequestStream())
+                using (var requestStream = UserPetition.GetRequestStream())
                 {
-                    using (var streamWriter2 = new StreamWriter(streamWriter))
+                    using (var streamWriter = new StreamWriter(requestStream))
                     {
-                        streamWriter2.Write(request);
+                        streamWriter.Write(request);
                     }
                 }
                 using (var response = UserPetition.GetResponse())
                 {
-                    using (var fidelityReader = new StreamReader(response.GetResponseStream()))
+                    using (var streamReader = new StreamReader(response.GetResponseStream()))
                     {
-                        result = fidelityReader.ReadToEnd();
+                        result = streamReader.ReadToEnd();
                     }
                 }
 
@@ -1653,17 +1648,16 @@ namespace Lanlanix.JalleBex.CartProcess
             }
             catch (WebException webex)
             {
-                var status = webex.Status;
                 // A WebException may or may not carry a response. When it does, the error body is
                 // read and stored too.
                 HttpWebResponse httpResponse = (HttpWebResponse)webex.Response;
                 JalleBex.Client.Ucontact.SaveErrorUcontact(idclient, webex.Message, createUser);
                 if (httpResponse != null)
                 {
-                    using (var streamWriter2 = new StreamReader(httpResponse.GetResponseStream()))
+                    using (var streamReader = new StreamReader(httpResponse.GetResponseStream()))
                     {
-                        string resultValFidelity = streamWriter2.ReadToEnd();
-                        JalleBex.Client.Ucontact.SaveResponseUcontact(idclient, resultValFidelity, createUser);
+                        string errorResult = streamReader.ReadToEnd();
+                        JalleBex.Client.Ucontact.SaveResponseUcontact(idclient, errorResult, createUser);
                     }
                 }
                 return false;

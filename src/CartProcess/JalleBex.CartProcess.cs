@@ -334,10 +334,10 @@ namespace Lanlanix.JalleBex.CartProcess
             string result = null;
             try
             {
-                Guid idOrder = new Guid(IDCart);
+                Guid cartId = new Guid(IDCart);
                 using (PELNEVOCartEntities db = new PELNEVOCartEntities())
                 {
-                    var listPurchase = db.GetDiscountXMLPurchase(idOrder);
+                    var listPurchase = db.GetDiscountXMLPurchase(cartId);
                     foreach (var item in listPurchase)
                     {
                         result = item;
