@@ -49,7 +49,6 @@ namespace Lanlanix.JalleBex.Exchange
         public static List<RedemptionRule> GetRedemptionRules(string pArgument)
         {
             List<RedemptionRule> _rule = new List<RedemptionRule>();
-            string _pName = pArgument;
             int _offset = 1;
             int _limit = 1000000;
             try
@@ -57,7 +56,7 @@ namespace Lanlanix.JalleBex.Exchange
                 using (PELNEVOCartEntities _db = new PELNEVOCartEntities())
                 {
                     // The second argument is passed as an empty string.
-                    var _execresult = _db.GetRedemptionRules(_pName, "", _offset, _limit);
+                    var _execresult = _db.GetRedemptionRules(pArgument, "", _offset, _limit);
                     foreach (var element in _execresult)
                     {
                         RedemptionRule _ruleL = new RedemptionRule
@@ -234,9 +233,7 @@ namespace Lanlanix.JalleBex.Exchange
                     if (_response != null)
                     {
 
-                        List<Exchange> _exchange = XMLManager.LoadCartByXML<List<Exchange>>(_response);
-
-                        return _exchange;
+                        return XMLManager.LoadCartByXML<List<Exchange>>(_response);
 
                     }
                     else

@@ -431,13 +431,12 @@ namespace Lanlanix.JalleBex.Product
             {
                 using (PELNEVOCartEntities cartContext = new PELNEVOCartEntities())
                 {
-                    string xmlReturn = cartContext.GetAllActiveReducedProductByCategory(pIdShop, 0, pIdDeliveryMethod, (int)pIDProductCategory, pIdProduct, FilterTop).FirstOrDefault();
+                    string xmlReturn = cartContext.GetAllActiveReducedProductByCategory(pIdShop, 0, pIdDeliveryMethod, pIDProductCategory, pIdProduct, FilterTop).FirstOrDefault();
                     // FirstOrDefault gives null when there are no rows. Both null and "" mean
                     // nothing to deserialize.
                     if (xmlReturn != null && xmlReturn != "")
                     {
-                        List<Product> lstProducts = XMLManager.LoadCartByXML<List<Product>>(xmlReturn);
-                        return lstProducts;
+                        return XMLManager.LoadCartByXML<List<Product>>(xmlReturn);
                     }
                     else
                     {
@@ -460,11 +459,10 @@ namespace Lanlanix.JalleBex.Product
             {
                 using (PELNEVOCartEntities cartContext = new PELNEVOCartEntities())
                 {
-                    string xmlReturn = cartContext.GetAllActiveReducedProductByCategoryAndBrand(pIdShop, 0, pIdDeliveryMethod, (int)pIDProductCategory, pIdProduct, brands).FirstOrDefault();
+                    string xmlReturn = cartContext.GetAllActiveReducedProductByCategoryAndBrand(pIdShop, 0, pIdDeliveryMethod, pIDProductCategory, pIdProduct, brands).FirstOrDefault();
                     if (xmlReturn != null && xmlReturn != "")
                     {
-                        List<Product> lstProducts = XMLManager.LoadCartByXML<List<Product>>(xmlReturn);
-                        return lstProducts;
+                        return XMLManager.LoadCartByXML<List<Product>>(xmlReturn);
                     }
                     else
                     {
@@ -488,8 +486,7 @@ namespace Lanlanix.JalleBex.Product
                 string xmlReturn = cartContext.PhoneticSearchReducedProduct(argument, ProductCategory).FirstOrDefault();
                 if (xmlReturn != null)
                 {
-                    List<Product> lstProducts = XMLManager.LoadCartByXML<List<Product>>(xmlReturn);
-                    return lstProducts;
+                    return XMLManager.LoadCartByXML<List<Product>>(xmlReturn);
                 }
                 else
                 {
@@ -507,8 +504,7 @@ namespace Lanlanix.JalleBex.Product
                 string xmlReturn = cartContext.PhoneticSearchReducedProductLink(argument, pType).FirstOrDefault();
                 if (xmlReturn != null)
                 {
-                    List<Product> lstProducts = XMLManager.LoadCartByXML<List<Product>>(xmlReturn);
-                    return lstProducts;
+                    return XMLManager.LoadCartByXML<List<Product>>(xmlReturn);
                 }
                 else
                 {
@@ -527,8 +523,7 @@ namespace Lanlanix.JalleBex.Product
                 string xmlReturn = cartContext.GetMolecule(pSKU).FirstOrDefault();
                 if (xmlReturn != null)
                 {
-                    List<BLCart.Product.Product> lstProducts = XMLManager.LoadCartByXML<List<BLCart.Product.Product>>(xmlReturn);
-                    return lstProducts;
+                    return XMLManager.LoadCartByXML<List<BLCart.Product.Product>>(xmlReturn);
                 }
                 else
                 {
@@ -659,8 +654,7 @@ namespace Lanlanix.JalleBex.Product
                 string xmlReturn = cartContext.PhoneticSearchReducedProductAPIS(argument, ProductCategory).FirstOrDefault();
                 if (xmlReturn != null)
                 {
-                    List<Product> lstProducts = XMLManager.LoadCartByXML<List<Product>>(xmlReturn);
-                    return lstProducts;
+                    return XMLManager.LoadCartByXML<List<Product>>(xmlReturn);
                 }
                 else
                 {
